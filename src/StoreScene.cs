@@ -137,7 +137,7 @@ public class StoreScene : MonoBehaviour {
             CText textBonus = Utils.FindDeepChild(container.GetChild(i), "Bonus").GetComponent<CText>();
             if (goldConfig.bonus > 0) {
                 textBonus.gameObject.SetActive(true);
-                textBonus.SetText(goldConfig.bonus + "%");
+                textBonus.SetText("+" + goldConfig.bonus + "%");
             } else {
                 textBonus.transform.parent.gameObject.SetActive(false);
             }

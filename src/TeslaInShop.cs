@@ -10,6 +10,7 @@ public class TeslaInShop : MonoBehaviour {
     // Use this for initialization
     void Start() {
         this.SetMaterialValue(1f);
+        this.AnimGlow();
     }
 
     void SetMaterialValue(float value) {
