@@ -33,7 +33,6 @@ public class BoostItemInfo {
     public int amount;
 }
 
-[Serializable]
 public class Configurator {
     static Configurator ins;
     public List<InAppConfig> gold;

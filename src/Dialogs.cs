@@ -39,16 +39,16 @@ public class DialogOK : MonoBehaviour {
 
 public class DialogConfirmBuy : MonoBehaviour {
     public void SetInfo(ItemInfo itemInfo) {
-        SetInfo(string.Format("Buy {0} x {1} for {2} gold?", itemInfo.name, itemInfo.amount, itemInfo.priceGold), Constants.ZCEvent.UI_Click_Yes_BuyItem, itemInfo);
+        SetInfo(itemInfo.name, itemInfo.amount, itemInfo.priceGold, Constants.ZCEvent.UI_Click_Yes_BuyItem, itemInfo);
     }
 
     public void SetInfo(Constants.BoostItem boostItem) {
         BoostItemInfo boostInfo = Configurator.Ins.GetBoostItemInfo(boostItem);
-        SetInfo(string.Format("Buy {0} x {1} for {2} gold?", boostInfo.name, boostInfo.amount, boostInfo.goldPrice), Constants.ZCEvent.UI_Click_Yes_BuyBoost, boostInfo);
+        SetInfo(boostInfo.name, boostInfo.amount, boostInfo.goldPrice, Constants.ZCEvent.UI_Click_Yes_BuyBoost, boostInfo);
     }
 
-    void SetInfo(string message, Constants.ZCEvent yesEvent, object info) {
-        GetComponent<DialogOK>().SetText(message);
+    void SetInfo(object name, int amount, int price, Constants.ZCEvent yesEvent, object info) {
+        GetComponent<DialogOK>().SetText(string.Format("Buy {0} x {1} for {2} gold?", name, amount, price));
         Utils.FindDeepChild(transform, "Yes").GetComponent<Button>().onClick.AddListener(() => {
             EventManager.fire(yesEvent.ToString(), info);
         });

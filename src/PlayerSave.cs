@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-[Serializable]
 public class PlayerSave {
     [Serializable]
     public class PlayerItem {
@@ -30,7 +29,7 @@ public class PlayerSave {
         get {
             if (ins == null) {
                 ins = File.Exists(SavePath) ? JsonUtility.FromJson<PlayerSave>(File.ReadAllText(SavePath)) : new PlayerSave();
-                foreach (var id in new[] { Constants.ItemID.Grenade, Constants.ItemID.Medkit, Constants.ItemID.BoostDamage, Constants.ItemID.BoostFireRate }) {
+                for (var id = Constants.ItemID.Grenade; id <= Constants.ItemID.BoostFireRate; id++) {
                     ins.AddItem(id, 0);
                 }
             }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class Utils {
@@ -26,19 +25,9 @@ public static class Mapping {
 
 public class ResourceLoader {
     static ResourceLoader ins;
-    Dictionary<string, UnityEngine.Object> cache = new Dictionary<string, UnityEngine.Object>();
     public static ResourceLoader Ins { get { return ins ?? (ins = new ResourceLoader()); } }
 
-    public T Load<T>(string path, bool keepInCache = false) where T : UnityEngine.Object {
-        if (cache.ContainsKey(path)) {
-            return cache[path] as T;
-        }
-        T asset = Resources.Load<T>(path);
-        if (keepInCache) {
-            cache[path] = asset;
-        }
-        return asset;
-    }
+    public T Load<T>(string path, bool keepLoaded = false) where T : UnityEngine.Object { return Resources.Load<T>(path); }
 }
 
 public class Invoker : MonoBehaviour {

@@ -5,7 +5,7 @@ using System.Collections;
 using UnityEngine;
 
 namespace Sdkbox {
-    public enum ProductType { CONSUMABLE, NON_CONSUMABLE }
+    public enum ProductType { CONSUMABLE }
 
     public class Product {
         public string name, id, title, description, price, currencyCode;

@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine: only the members that the game and the example call, run as Unity
-// runs them (Awake on activation, Start before the first frame, Update each frame, coroutines stepped
-// each frame, OnDisable and OnDestroy on Destroy). Engine.RunFrames is the stand-in's own call.
+// Stand-in for the Unity engine: the members that the game and the example call, with Unity's lifecycle.
+// Engine.RunFrames is the stand-in's own call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,6 +13,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.SceneManagement { }
 
+#pragma warning disable 660, 661
 namespace UnityEngine {
     public class Object {
         public string name;
@@ -22,14 +22,9 @@ namespace UnityEngine {
         static bool Dead(Object target) { return (object)target == null || target.destroyed; }
         public static bool operator ==(Object a, Object b) { return Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b); }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public override bool Equals(object other) { return ReferenceEquals(this, other); }
-        public override int GetHashCode() { return base.GetHashCode(); }
 
         public static void Destroy(Object target) {
             var gameObject = (GameObject)target;
-            if (gameObject.destroyed) {
-                return;
-            }
             foreach (var child in gameObject.transform.children.ToArray()) {
                 Destroy(child.gameObject);
             }
@@ -50,15 +45,13 @@ namespace UnityEngine {
         internal List<Component> components = new List<Component>();
         public Transform transform;
         public bool activeSelf { get; private set; } = true;
+        public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         public GameObject(string name) {
             this.name = name;
-            transform = new Transform { gameObject = this };
-            components.Add(transform);
+            components.Add(transform = new Transform { gameObject = this });
             Engine.objects.Add(this);
         }
-
-        public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value) {
             activeSelf = value;
@@ -91,17 +84,16 @@ namespace UnityEngine {
             parent?.children.Remove(this);
             parent = newParent;
             newParent?.children.Add(this);
-            Engine.Wake(gameObject);
         }
     }
 
     public class MonoBehaviour : Component {
         internal bool awoken, started;
         internal List<IEnumerator> coroutines = new List<IEnumerator>();
-        const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         internal object Send(string message) {
-            return GetType().GetMethod(message, Flags)?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
+            var method = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return method?.Invoke(this, null);
         }
 
         public void StartCoroutine(string methodName) { StartCoroutine((IEnumerator)Send(methodName)); }
@@ -115,7 +107,7 @@ namespace UnityEngine {
 
     public static class Engine {
         internal static List<GameObject> objects = new List<GameObject>();
-        public static IEnumerable<GameObject> roots { get { return objects.Where(o => o.transform.parent == null).ToArray(); } }
+        public static GameObject[] roots { get { return objects.Where(o => o.transform.parent == null).ToArray(); } }
 
         internal static void Wake(GameObject gameObject) {
             if (!gameObject.activeInHierarchy) {
@@ -125,20 +117,14 @@ namespace UnityEngine {
                 behaviour.awoken = true;
                 behaviour.Send("Awake");
             }
-            foreach (var child in gameObject.transform.children.ToArray()) {
-                Wake(child.gameObject);
-            }
+            gameObject.transform.children.ToList().ForEach(child => Wake(child.gameObject));
         }
 
         public static void RunFrames(int count) {
             for (int frame = 0; frame < count; frame++) {
                 var behaviours = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
                 foreach (var behaviour in behaviours) {
-                    foreach (var routine in behaviour.coroutines.ToArray()) {
-                        if (!behaviour.destroyed && !routine.MoveNext()) {
-                            behaviour.coroutines.Remove(routine);
-                        }
-                    }
+                    behaviour.coroutines.RemoveAll(routine => !behaviour.destroyed && !routine.MoveNext());
                 }
                 foreach (var behaviour in behaviours.Where(b => !b.destroyed && !b.started)) {
                     behaviour.started = true;
@@ -155,7 +141,7 @@ namespace UnityEngine {
         public static float deltaTime = 1f / 30;
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application {
         public static string persistentDataPath = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH")
@@ -175,8 +161,7 @@ namespace UnityEngine {
 
     public static class Resources {
         public static T Load<T>(string path) where T : Object {
-            string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
-            string file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+            string file = new[] { ".png", ".json" }.Select(type => AppContext.BaseDirectory + "Resources/" + path + type).FirstOrDefault(File.Exists);
             if (file == null) {
                 return null;
             }
@@ -200,16 +185,14 @@ namespace UnityEngine {
     }
 
     public struct Color {
-        public float r, g, b, a;
-        public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public float r, g, b;
+        public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; }
         public static Color red { get { return new Color(1f, 0f, 0f); } }
 
         public static Color Lerp(Color from, Color to, float t) {
             t = Math.Clamp(t, 0f, 1f);
-            return new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
+            return new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t);
         }
-
-        public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
     public class Material : Object {
@@ -219,19 +202,12 @@ namespace UnityEngine {
         public float GetFloat(string property) { return (float)properties[property]; }
         public Color GetColor(string property) { return (Color)properties[property]; }
     }
-}
 
-namespace UnityEngine.Events {
     public class UnityEvent<T> {
         List<Action<T>> listeners = new List<Action<T>>();
         public void AddListener(Action<T> call) { listeners.Add(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
-
-        public void Invoke(T value) {
-            foreach (var call in listeners.ToArray()) {
-                call(value);
-            }
-        }
+        public void Invoke(T value) { listeners.ToList().ForEach(call => call(value)); }
     }
 
     public class UnityEvent : UnityEvent<object> {
@@ -241,11 +217,9 @@ namespace UnityEngine.Events {
 }
 
 namespace UnityEngine.UI {
-    using UnityEngine.Events;
-
     public class Text : MonoBehaviour {
         public string text = "";
-        public Color color = new Color(0.2f, 0.2f, 0.2f);
+        public Color color;
     }
 
     public class Image : MonoBehaviour {
@@ -267,16 +241,12 @@ namespace UnityEngine.UI {
         public bool isOn {
             get { return on; }
             set {
-                if (on == value) {
-                    return;
+                if (on != value) {
+                    on = value;
+                    var others = Engine.objects.SelectMany(o => o.components).OfType<Toggle>().Where(t => value && group != null && t.group == group && t != this);
+                    others.ToList().ForEach(other => other.isOn = false);
+                    onValueChanged.Invoke(value);
                 }
-                on = value;
-                if (value && group != null) {
-                    foreach (var other in Engine.objects.SelectMany(o => o.components).OfType<Toggle>().Where(t => t.group == group && t != this).ToArray()) {
-                        other.isOn = false;
-                    }
-                }
-                onValueChanged.Invoke(value);
             }
         }
     }

@@ -1,5 +1,5 @@
-# Stand-in for the geo-IP web service: a server on 127.0.0.1 that answers every GET, asked directly
-# or as an HTTP proxy, with {"status":"success","countryCode":CC}. Usage: python3 stubs/geo_ip.py CC [PORT]
+# Stand-in for the geo-IP service, reached as an HTTP proxy: every GET gets {"status":"success","countryCode":CC}.
+# Usage: python3 stubs/geo_ip.py CC [PORT]
 import http.server, json, sys
 
 
@@ -7,8 +7,6 @@ class Handler(http.server.BaseHTTPRequestHandler):
     def do_GET(self):
         body = json.dumps({"status": "success", "countryCode": sys.argv[1]}).encode()
         self.send_response(200)
-        self.send_header("Content-Type", "application/json")
-        self.send_header("Content-Length", str(len(body)))
         self.end_headers()
         self.wfile.write(body)
 
