@@ -11,13 +11,8 @@ public class PlayerSave {
     }
 
     static PlayerSave ins;
-    public int gold;
-    public int dollar;
-    public int rank = 1;
-    public bool infiniteBullet;
-    public bool noReload;
-    public bool x2Dollar;
-    public bool x2Exp;
+    public int gold, dollar, rank = 1;
+    public bool infiniteBullet, noReload, x2Dollar, x2Exp;
     public List<PlayerItem> items = new List<PlayerItem>();
     public bool needToCheckForInstallZMC = true;
     public bool installedZMCEver;

@@ -212,6 +212,8 @@ public class StoreTests {
         Start();
         Shows("TxtGold: 600");
         Environment.SetEnvironmentVariable("INSTALLED_APPS", null);
+        Start();
+        Shows("TxtGold: 600");
         Start("{}");
         Shows("TxtGold: 0");
     }
