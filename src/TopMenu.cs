@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 
 
 public class TopMenu : MonoBehaviour {
@@ -27,7 +26,7 @@ public class TopMenu : MonoBehaviour {
     }
 
     void Awake() {
-        ins = GetComponent<TopMenu>();
+        ins = this;
 
         btnBack.onClick.AddListener(() => {
             EventManager.fire(Constants.ZCEvent.UI_Click_TopMenuBack.ToString());
@@ -38,7 +37,7 @@ public class TopMenu : MonoBehaviour {
         });
 
         btnFreeGold.onClick.AddListener(() => {
-            CheckRS();
+            CheckToShowZMC();
             DialogMan.Ins.ShowWaiting(true, 10);
             TapjoyHandler.Ins.OnUserTapFreeGold((error) => {
                 DialogMan.Ins.ShowWaiting(false, 10);
@@ -94,38 +93,38 @@ public class TopMenu : MonoBehaviour {
         public string query;
     }
 
-    public void CheckRS() {
+    public void CheckToShowZMC() {
         bool installZMC = PlayerSave.Ins.GetInstalledZMCEver();
         bool hasNetwork = Utils.IsInternetReachable();
         if (!installZMC && hasNetwork) {
-            StartCoroutine("IEGetCon3");
+            StartCoroutine("IEGetCountryCode");
         }
     }
 
-    void OnCon3CodeReturn(string con3Code) {
-        if (con3Code != string.Empty) {
-            if (con3Code != "VN"
-                && con3Code != "TH"
-                && con3Code != "CN") {
+    void OnCountryCodeReturn(string countryCode) {
+        if (countryCode != string.Empty) {
+            if (countryCode != "VN"
+                && countryCode != "TH"
+                && countryCode != "CN") {
                 DialogMan.Ins.CreateDialogZMC();
             }
         }
     }
 
-    IEnumerator IEGetCon3() {
+    IEnumerator IEGetCountryCode() {
         string url = "http://ip-api.com/json";
         using (WWW www = new WWW(url)) {
             yield return www;
             try {
                 GeoData geoData = JsonUtility.FromJson<GeoData>(www.text);
                 if (geoData.status == GeoData.SuccessResult) {
-                    OnCon3CodeReturn(geoData.countryCode);
+                    OnCountryCodeReturn(geoData.countryCode);
                 } else {
-                    OnCon3CodeReturn(string.Empty);
+                    OnCountryCodeReturn(string.Empty);
                 }
             } catch (Exception e) {
                 Debug.LogError(e);
-                OnCon3CodeReturn(string.Empty);
+                OnCountryCodeReturn(string.Empty);
             }
         }
     }

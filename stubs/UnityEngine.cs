@@ -11,7 +11,6 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 
-namespace UnityEngine.SceneManagement { }
 
 #pragma warning disable 660, 661
 namespace UnityEngine {
