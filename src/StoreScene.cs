@@ -143,10 +143,8 @@ public class StoreScene : MonoBehaviour {
             }
         }
         for (int i = 0; i < container.childCount; i++) {
-            var ii = i;
-            Transform xx = container.GetChild(i);
-            Button buttonBuy = xx.GetComponent<Button>();
-            Sdkbox.Product product = SDKBoxHandler.Ins.FindProduct("gold" + (ii + 1));
+            Button buttonBuy = container.GetChild(i).GetComponent<Button>();
+            Sdkbox.Product product = SDKBoxHandler.Ins.FindProduct("gold" + (i + 1));
             buttonBuy.onClick.RemoveAllListeners();
             buttonBuy.onClick.AddListener(() => {
                 aboutToBuyProductName = product.name;
@@ -172,13 +170,13 @@ public class StoreScene : MonoBehaviour {
     void InitCash() {
         Transform container = Utils.FindDeepChild(cash, "CashContainer");
 
-        List<InAppConfig> goldConfigs = Configurator.Ins.GetListInappCash();
+        List<InAppConfig> cashConfigs = Configurator.Ins.GetListInappCash();
         for (int i = 0; i < container.childCount; i++) {
-            InAppConfig goldConfig = goldConfigs[i];
+            InAppConfig cashConfig = cashConfigs[i];
             Utils.FindDeepChild(container.GetChild(i), "Amount")
-                .GetComponent<CText>().SetText(Utils.ToCommaSeperate(goldConfig.amount.GetUnsecureValue<long>()));
+                .GetComponent<CText>().SetText(Utils.ToCommaSeperate(cashConfig.amount.GetUnsecureValue<long>()));
             Utils.FindDeepChild(container.GetChild(i), "Price")
-                .GetComponent<CText>().SetText("$" + goldConfig.dollar);
+                .GetComponent<CText>().SetText("$" + cashConfig.dollar);
             int indx = Math.Min(i + 1, 6);
             if (indx == 1) {
                 Utils.FindDeepChild(container.GetChild(i), "Icon")
@@ -188,18 +186,16 @@ public class StoreScene : MonoBehaviour {
     .GetComponent<Image>().sprite = ResourceLoader.Ins.Load<Sprite>("UI/GiaoDienNap/" + "tien-" + indx);
             }
             CText textBonus = Utils.FindDeepChild(container.GetChild(i), "Bonus").GetComponent<CText>();
-            if (goldConfig.bonus > 0) {
+            if (cashConfig.bonus > 0) {
                 textBonus.gameObject.SetActive(true);
-                textBonus.SetText("+" + goldConfig.bonus + "%");
+                textBonus.SetText("+" + cashConfig.bonus + "%");
             } else {
                 textBonus.transform.parent.gameObject.SetActive(false);
             }
         }
         for (int i = 0; i < container.childCount; i++) {
-            var ii = i;
-            Transform xx = container.GetChild(i);
-            Button buttonBuy = xx.GetComponent<Button>();
-            Sdkbox.Product product = SDKBoxHandler.Ins.FindProduct("cash" + (ii + 1));
+            Button buttonBuy = container.GetChild(i).GetComponent<Button>();
+            Sdkbox.Product product = SDKBoxHandler.Ins.FindProduct("cash" + (i + 1));
             buttonBuy.onClick.RemoveAllListeners();
             buttonBuy.onClick.AddListener(() => {
                 this.aboutToBuyProductName = product.id;
@@ -251,9 +247,8 @@ public class StoreScene : MonoBehaviour {
             ItemInfo itemInfo = itemInfos[i];
 
             SetItemSelling(itemContainer.GetChild(i), itemInfo.name, itemInfo.amount, itemInfo.priceGold, itemInfo.bonus, itemInfo, (itemInfoCurrent) => {
-                ItemInfo itemInfoCasted = itemInfoCurrent as ItemInfo;
                 DialogConfirmBuy dialog = DialogMan.Ins.CreateDialogConfirmBuy();
-                dialog.SetInfo(itemInfoCasted);
+                dialog.SetInfo(itemInfoCurrent as ItemInfo);
             });
         }
     }
