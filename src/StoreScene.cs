@@ -295,10 +295,10 @@ public class StoreScene : MonoBehaviour {
             Utils.FindDeepChild(this.playerBoostContainer.GetChild(0), "IconInf").gameObject.SetActive(true);
         } else {
             Utils.FindDeepChild(this.playerBoostContainer.GetChild(0), "IconInf").gameObject.SetActive(false);
-            var c = Utils.FindDeepChild(this.playerBoostContainer.GetChild(0), "Amount").GetComponent<CText>();
-            c.gameObject.SetActive(true);
-            c.SetText("x " + "0");
-            c.GetComponent<Text>().color = Color.red;
+            var txtAmount = Utils.FindDeepChild(this.playerBoostContainer.GetChild(0), "Amount").GetComponent<CText>();
+            txtAmount.gameObject.SetActive(true);
+            txtAmount.SetText("x " + "0");
+            txtAmount.GetComponent<Text>().color = Color.red;
         }
 
         if (playerSave.IsNoReload()) {
@@ -306,10 +306,10 @@ public class StoreScene : MonoBehaviour {
             Utils.FindDeepChild(this.playerBoostContainer.GetChild(1), "IconInf").gameObject.SetActive(true);
         } else {
             Utils.FindDeepChild(this.playerBoostContainer.GetChild(1), "IconInf").gameObject.SetActive(false);
-            var c = Utils.FindDeepChild(this.playerBoostContainer.GetChild(1), "Amount").GetComponent<CText>();
-            c.gameObject.SetActive(true);
-            c.SetText("x " + "0");
-            c.GetComponent<Text>().color = Color.red;
+            var txtAmount = Utils.FindDeepChild(this.playerBoostContainer.GetChild(1), "Amount").GetComponent<CText>();
+            txtAmount.gameObject.SetActive(true);
+            txtAmount.SetText("x " + "0");
+            txtAmount.GetComponent<Text>().color = Color.red;
         }
 
         if (playerSave.IsX2Dollar()) {
@@ -317,10 +317,10 @@ public class StoreScene : MonoBehaviour {
             Utils.FindDeepChild(this.playerBoostContainer.GetChild(2), "IconInf").gameObject.SetActive(true);
         } else {
             Utils.FindDeepChild(this.playerBoostContainer.GetChild(2), "IconInf").gameObject.SetActive(false);
-            var c = Utils.FindDeepChild(this.playerBoostContainer.GetChild(2), "Amount").GetComponent<CText>();
-            c.gameObject.SetActive(true);
-            c.SetText("x " + "0");
-            c.GetComponent<Text>().color = Color.red;
+            var txtAmount = Utils.FindDeepChild(this.playerBoostContainer.GetChild(2), "Amount").GetComponent<CText>();
+            txtAmount.gameObject.SetActive(true);
+            txtAmount.SetText("x " + "0");
+            txtAmount.GetComponent<Text>().color = Color.red;
         }
 
         if (playerSave.IsX2Exp()) {
@@ -328,10 +328,10 @@ public class StoreScene : MonoBehaviour {
             Utils.FindDeepChild(this.playerBoostContainer.GetChild(3), "IconInf").gameObject.SetActive(true);
         } else {
             Utils.FindDeepChild(this.playerBoostContainer.GetChild(3), "IconInf").gameObject.SetActive(false);
-            var c = Utils.FindDeepChild(this.playerBoostContainer.GetChild(3), "Amount").GetComponent<CText>();
-            c.gameObject.SetActive(true);
-            c.SetText("x " + "0");
-            c.GetComponent<Text>().color = Color.red;
+            var txtAmount = Utils.FindDeepChild(this.playerBoostContainer.GetChild(3), "Amount").GetComponent<CText>();
+            txtAmount.gameObject.SetActive(true);
+            txtAmount.SetText("x " + "0");
+            txtAmount.GetComponent<Text>().color = Color.red;
         }
 
         var txtDamage = Utils.FindDeepChild(this.playerBoostContainer.GetChild(4), "Amount").GetComponent<CText>();
